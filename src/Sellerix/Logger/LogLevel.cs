@@ -1,0 +1,9 @@
+namespace Sellerix.Logger
+{
+    public enum LogLevel
+    {
+        Debug,
+        Warning,
+        Error
+    }
+}

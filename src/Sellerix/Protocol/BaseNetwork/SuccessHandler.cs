@@ -1,0 +1,4 @@
+namespace Sellerix.Protocol.BaseNetwork
+{
+    public delegate void SuccessHandler();
+}

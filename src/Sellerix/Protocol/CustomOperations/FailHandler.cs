@@ -1,0 +1,4 @@
+namespace Sellerix.Protocol.CustomOperations
+{
+    public delegate void FailHandler(short returnCode, string debugMessage);
+}

@@ -1,0 +1,9 @@
+namespace Sellerix.Protocol.CustomOperations
+{
+    /// <summary>
+    /// Marker of every operation.
+    /// </summary>
+    public interface IBaseOperation
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Sellerix.Protocol.CustomOperations
+{
+    public delegate void OperationResponseHandler<T>(T response);
+}
