@@ -29,7 +29,7 @@ namespace Sellerix.Protocol.Http.Events
         public TEventData ProcessResponse<TEventData>(IBaseResponse dataContract, IBaseDTO changePropertiesDTO)
             where TEventData : IEventData, new()
         {
-            return ProcessResponse<TEventData>((T)dataContract, (TR1)changePropertiesDTO);
+            return base.ProcessResponse<TEventData>((T)dataContract, (TR1)changePropertiesDTO);
         }
     }
 }
