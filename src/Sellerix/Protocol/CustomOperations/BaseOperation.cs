@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using Sellerix.Logger;
 using Sellerix.Protocol.BaseNetwork;
 using Sellerix.Protocol.RequestAndResponse;
@@ -31,12 +32,12 @@ namespace Sellerix.Protocol.CustomOperations
 
         protected void LogRequest(IBaseRequest request)
         {
-            Http.InternalLog.Log.ByLevel(LogLevel.Debug, "[{0}] '{1}' request: {2}", Code, CodeName, request);
+            Http.InternalLog.Log.ByLevel(LogLevel.Debug, "[{0}] '{1}' request: {2}", Code, CodeName, Encoding.UTF8.GetString(Serializer.Serialize(request)));
         }
 
         protected void LogResponse(IBaseResponse response)
         {
-            Http.InternalLog.Log.ByLevel(LogLevel.Debug, "[{0}] '{1}' response: {2}", Code, CodeName, response);
+            Http.InternalLog.Log.ByLevel(LogLevel.Debug, "[{0}] '{1}' response: {2}", Code, CodeName, Encoding.UTF8.GetString(Serializer.Serialize(response)));
         }
 
         /// <summary>
