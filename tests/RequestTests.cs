@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using Sellerix.Extensions;
+using Sellerix.Protocol.BaseNetwork;
+using Sellerix.Protocol.CustomOperations;
 using Sellerix.Protocol.Http.Operations;
 using Sellerix.Protocol.Http.RequestAndResponse;
 using Sellerix.Protocol.Http.Security;
@@ -48,6 +50,35 @@ namespace Sellerix.Protocol.Http.Tests
 
             BaseHttpOperation.Configurations = null;
             Assert.Throws<InvalidOperationException>(() => operation.GetRequestData(request, new TestSession()));
+        }
+
+        [Fact]
+        public void SendRequest_HandsRequestToRequestAction()
+        {
+            var operation = new LoginOperation();
+            var session = new TestSession();
+            OperationResponseHandler<LoginResponse> onResponse = r => { };
+            FailHandler onFail = (code, message) => { };
+            SuccessHandler onSuccess = () => { };
+            object[] sent = null;
+            BaseHttpOperation.RequestAction = (op, bytes, s, callbacks) =>
+            {
+                sent = new object[] { op, Serializer.Deserialize<LoginRequest>(bytes).Name, s, callbacks };
+                return true;
+            };
+
+            operation.SendRequest(new LoginRequest { Name = "bob" }, session, onResponse, onFail, onSuccess);
+
+            Assert.Same(operation, sent[0]);
+            Assert.Equal("bob", sent[1]);
+            Assert.Same(session, sent[2]);
+            var callbacks = (BaseHttpCallbacks)sent[3];
+            Assert.Same(onResponse, callbacks.OperationResponseHandler);
+            Assert.Same(onFail, callbacks.FailHandler);
+            Assert.Same(onSuccess, callbacks.SuccessHandler);
+
+            BaseHttpOperation.RequestAction = null;
+            Assert.Throws<InvalidOperationException>(() => operation.SendRequest(new LoginRequest(), session));
         }
     }
 }

@@ -14,9 +14,7 @@ using Xunit;
 
 namespace Sellerix.Protocol.Http.Tests
 {
-    public enum TestCode : byte { Login = 7 }
-
-    public enum TestError : short { None }
+    public enum TestCode : byte { Login = 7, LevelUp = 8 }
 
     public class LoginRequest : BaseHttpRequest
     {
@@ -65,7 +63,7 @@ namespace Sellerix.Protocol.Http.Tests
     /// <summary>
     /// Records every step of the response sequence in Calls.
     /// </summary>
-    public class LoginOperation : BaseHttpOperation<LoginRequest, LoginResponse, TestCode, TestError, TestSession, PlayerDTO>
+    public class LoginOperation : BaseHttpOperation<LoginRequest, LoginResponse, TestCode, HttpErrorCode, TestSession, PlayerDTO>
     {
         public readonly List<string> Calls = new List<string>();
 
