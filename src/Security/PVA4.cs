@@ -14,13 +14,13 @@ namespace Sellerix.Protocol.Http.Security
         /// </summary>
         public static byte[] Hash(byte[] data)
         {
-            var sha256 = SHA256.Create();
+            using var sha256 = SHA256.Create();
             return sha256.ComputeHash(data);
         }
 
         private static byte[] HmacSHA256(string data, byte[] key)
         {
-            var hmac = new HMACSHA256(key);
+            using var hmac = new HMACSHA256(key);
             return hmac.ComputeHash(data.GetUTF8Bytes());
         }
 
