@@ -150,8 +150,8 @@ namespace Sellerix.Protocol.Http.Operations
 
                         // The body hash is sent in its own header and is also passed to the
                         // signature as the payload hash, so both must come from the same bytes.
-                        string dateKey = PVA4.Hash(dataBytes).Hex();
-                        headers.Add(Constants.HeaderContentSHA256, dateKey);
+                        string hashedRequestPayload = PVA4.Hash(dataBytes).Hex();
+                        headers.Add(Constants.HeaderContentSHA256, hashedRequestPayload);
 
                         StringBuilder sb = new StringBuilder();
                         foreach (KeyValuePair<string, string> signedHeader in signedHeaders)
@@ -161,7 +161,7 @@ namespace Sellerix.Protocol.Http.Operations
                             sb.AppendFormat("{0}:{1}\n", signedHeader.Key.ToLowerInvariant(), signedHeader.Value.Trim());
                         }
 
-                        headers.Add(headerName, GenerateAuthorizationHeader(canonicalUri, date, sb.ToString(), dateKey, BaseHttpOperation.Configurations));
+                        headers.Add(headerName, GenerateAuthorizationHeader(canonicalUri, date, sb.ToString(), hashedRequestPayload, BaseHttpOperation.Configurations));
                         break;
                     default:
                         // Headers not handled here are left for the session to fill in.
