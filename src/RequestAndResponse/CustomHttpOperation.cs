@@ -1,4 +1,5 @@
 using Sellerix.Protocol.Http.Attributes;
+using Sellerix.Protocol.Http.Helpers;
 using Sellerix.Protocol.RequestAndResponse;
 using Sellerix.Types.Interfaces;
 using System.Collections.Generic;
@@ -58,7 +59,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
             T dataContract)
             where T : IBaseResponse
         {
-            AddTo(dataContract, 1);
+            AddTo(dataContract, Constants.ResponseParamKey);
         }
 
 
@@ -66,7 +67,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
         public void SetBoxedParameters(
             IBaseResponse dataContract)
         {
-            AddBoxed(dataContract, 1);
+            AddBoxed(dataContract, Constants.ResponseParamKey);
         }
 
         /// <inheritdoc />
@@ -82,7 +83,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
         /// </summary>
         private void AddTo<T>(
                T dataContract,
-               byte key = 0)
+               byte key = Constants.ChangedPropertiesDTOParamKey)
             where T : IBaseDTO
         {
             // A null contract is ignored and Parameters is left untouched, so it may stay null.
@@ -107,7 +108,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
 
         private void AddBoxed(
                IBaseDTO dataContract,
-               byte key = 0)
+               byte key = Constants.ChangedPropertiesDTOParamKey)
         {
             if (dataContract == null)
             {
@@ -126,7 +127,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
         public T GetResponseFromParameters<T>()
             where T : IBaseResponse
         {
-            return GetFromParameters<T>(1);
+            return GetFromParameters<T>(Constants.ResponseParamKey);
         }
 
         /// <inheritdoc />
@@ -138,7 +139,7 @@ namespace Sellerix.Protocol.Http.RequestAndResponse
 
         [return: MaybeNull]
         private T GetFromParameters<T>(
-            byte key = 0)
+            byte key = Constants.ChangedPropertiesDTOParamKey)
             where T : IBaseDTO
         {
             byte[] bytes;
