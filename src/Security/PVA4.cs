@@ -77,10 +77,10 @@ namespace Sellerix.Protocol.Http.Security
         /// <summary>
         /// Six fields joined by '\n' in fixed order; an empty field still leaves its separator.
         /// </summary>
-        public static string CanonicalRequest(string hTTPRequestMethod, string canonicalURI, string canonicalQueryString, string canonicalHeaders, string signedHeaders, string hashedRequestPayload)
+        public static string CanonicalRequest(string httpRequestMethod, string canonicalURI, string canonicalQueryString, string canonicalHeaders, string signedHeaders, string hashedRequestPayload)
         {
             var builder = new System.Text.StringBuilder()
-                .Append(hTTPRequestMethod).Append('\n')
+                .Append(httpRequestMethod).Append('\n')
                 .Append(canonicalURI).Append('\n')
                 .Append(canonicalQueryString).Append('\n')
                 .Append(canonicalHeaders).Append('\n')
@@ -90,30 +90,27 @@ namespace Sellerix.Protocol.Http.Security
             return builder.ToString();
         }
 
-        public static string GenerateAuthorizationHeader(DateTime date, string hTTPRequestMethod, string canonicalURI, string canonicalHeaders, string signedHeaders, string hashedRequestPayload, string algorithm, string awsRegion, string awsService, string apiSecretKey, string apiKey)
+        public static string GenerateAuthorizationHeader(DateTime date, string httpRequestMethod, string canonicalURI, string canonicalHeaders, string signedHeaders, string hashedRequestPayload, string algorithm, string awsRegion, string awsService, string apiSecretKey, string apiKey)
         {
-            var signature = GetSignature(date, hTTPRequestMethod, canonicalURI, canonicalHeaders, signedHeaders, hashedRequestPayload, algorithm, awsRegion, awsService, apiSecretKey);
+            var signature = GetSignature(date, httpRequestMethod, canonicalURI, canonicalHeaders, signedHeaders, hashedRequestPayload, algorithm, awsRegion, awsService, apiSecretKey);
 
             // The credential scope here must equal the one inside the string to sign, so both use
             // the same date, region and service.
-            var authorizationHeader = algorithm + " Credential=" + apiKey + "/" + CredentialScope(date, awsRegion, awsService) + ", SignedHeaders=" + signedHeaders + ", Signature=" + signature;
-            return authorizationHeader;
+            return algorithm + " Credential=" + apiKey + "/" + CredentialScope(date, awsRegion, awsService) + ", SignedHeaders=" + signedHeaders + ", Signature=" + signature;
         }
 
 
-        public static string GetSignature(DateTime date, string hTTPRequestMethod, string canonicalURI, string canonicalHeaders, string signedHeaders, string hashedRequestPayload, string algorithm, string awsRegion, string awsService, string apiSecretKey)
+        public static string GetSignature(DateTime date, string httpRequestMethod, string canonicalURI, string canonicalHeaders, string signedHeaders, string hashedRequestPayload, string algorithm, string awsRegion, string awsService, string apiSecretKey)
         {
             // The canonical query string is always empty here, so query parameters are never
             // covered by the signature.
-            var canonicalRequestHashBytes = Hash(CanonicalRequest(hTTPRequestMethod, canonicalURI, "", canonicalHeaders, signedHeaders, hashedRequestPayload).GetUTF8Bytes());
+            var canonicalRequestHashBytes = Hash(CanonicalRequest(httpRequestMethod, canonicalURI, "", canonicalHeaders, signedHeaders, hashedRequestPayload).GetUTF8Bytes());
             var canonicalRequestHash = canonicalRequestHashBytes.Hex();
 
             var stringToSign = CreateStringToSign(algorithm, date, awsRegion, awsService, canonicalRequestHash);
             // The same yyyyMMdd stamp as CredentialScope, so key and scope share one day.
             var signingKey = GetSignatureKey(apiSecretKey, date.ToString("yyyyMMdd"), awsRegion, awsService);
-            var signature = Signature(stringToSign, signingKey);
-
-            return signature;
+            return Signature(stringToSign, signingKey);
         }
     }
 }
